@@ -1,10 +1,13 @@
 using System.Web;
 using System.Web.Script.Serialization;
 
-public class HelloWorldData
+namespace mydb1
 {
-    public string Message;
-    public HelloWorldData()
+    public class HelloWorldData
     {
+        public string Message;
+        public HelloWorldData()
+        {
+        }
     }
 }

@@ -1,0 +1,35 @@
+using System;
+using System.Configuration;
+using System.Data.SqlClient;
+
+namespace mydb1
+{
+	public class mydb
+	{
+		SqlConnection con;
+
+		SqlCommand command(string sql)
+		{
+			con = new SqlConnection(ConfigurationManager.ConnectionStrings["mydb"].ConnectionString);
+			con.Open();
+			return new SqlCommand(sql, con);
+		}
+
+		public SqlDataReader readall(string sql)
+		{
+			return command(sql).ExecuteReader();
+		}
+
+		public int return_affectedrow(string query)
+		{
+			int id = Convert.ToInt32(command(query).ExecuteScalar());
+			db_close();
+			return id;
+		}
+
+		public void db_close()
+		{
+			con.Close();
+		}
+	}
+}
