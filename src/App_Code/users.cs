@@ -7,6 +7,7 @@ using mydb1;
 [System.ServiceModel.ServiceContract]
 public interface Iusers
 {
+	[System.ServiceModel.OperationContract]
 	[System.ServiceModel.Web.WebInvoke(Method = "POST", BodyStyle = System.ServiceModel.Web.WebMessageBodyStyle.Wrapped, ResponseFormat = System.ServiceModel.Web.WebMessageFormat.Json, RequestFormat = System.ServiceModel.Web.WebMessageFormat.Json, UriTemplate = "/userinfo")]
 
 	items1 reguser(string date, string device, string lg, string lt, string img, string token);
