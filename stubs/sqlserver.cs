@@ -109,7 +109,7 @@ class sqlserver
 					done(w, 0x10, reader.FieldCount > 0 ? rows : reader.RecordsAffected);
 				}
 		}
-		catch (SqliteException e)
+		catch (Exception e)
 		{
 			w.BaseStream.SetLength(0);
 			byte[] message_text = Encoding.Unicode.GetBytes(e.Message);
