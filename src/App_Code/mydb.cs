@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Data;
 using System.Data.SqlClient;
 
 namespace mydb1
@@ -17,14 +18,19 @@ namespace mydb1
 
 		public SqlDataReader readall(string sql)
 		{
-			return command(sql).ExecuteReader();
+			return command(sql).ExecuteReader(CommandBehavior.CloseConnection);
 		}
 
 		public int return_affectedrow(string query)
 		{
-			int id = Convert.ToInt32(command(query).ExecuteScalar());
-			db_close();
-			return id;
+			try
+			{
+				return Convert.ToInt32(command(query).ExecuteScalar());
+			}
+			finally
+			{
+				db_close();
+			}
 		}
 
 		public void db_close()
