@@ -65,12 +65,8 @@ public class login : Ilogin
 
     public items1 reguser(string date, string device, string lg, string lt, string img, string token)
     {
-        HelloWorldData objHelloWorldData = new HelloWorldData();
-
         List<user1> ilu = new List<user1>();
         items1 cport = new items1();
-        items1 cport1 = new items1();
-        items1 cport2 = new items1();
         if (device.ToString() != "" && lg.ToString() != "" && lt.ToString() != "")
         {
             string qrydevice = "SELECT  di_id, device_imei, device_token, longitude, lattitude, date, img, status, e_date, ent_by FROM  tbl_device_info  where (device_imei='" + Sql(device) + "') and status=1";

@@ -46,11 +46,8 @@ public class users : Iusers
 
 	public items1 reguser(string date, string device, string lg, string lt, string img, string token)
 	{
-	var st = new mydb1.HelloWorldData();
 	List<user1> user = new List<user1>();
         items1 items = new items1();
-		items1 items2 = new items1();
-		items1 items3 = new items1();
 		if ((device.ToString() != "") && (lg.ToString() != "") && (lt.ToString() != ""))
         {
 			string sql = "SELECT  di_id, device_imei, device_token, longitude, lattitude, date, img, status, e_date, ent_by FROM  tbl_device_info  where (device_imei='" + SqlText(device) + "') and status=1";
