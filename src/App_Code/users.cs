@@ -74,7 +74,7 @@ public class users : Iusers
 				var data = new user1();
 				string query = "insert into tbl_device_info (device_imei, device_token, longitude, lattitude, date, img, status, e_date, ent_by) output inserted.di_id";
 				query = query + " Values('" + SqlText(device) + "','" + SqlText(token) + "','" + SqlText(lg) + "','"+ SqlText(lt) +"',convert(date,'" + SqlText(date) + "',103),'"+ SqlText(img) +"',1,getdate(),1)";
-				z = Convert.ToInt32(db.return_affectedrow(query));
+				z = db.return_affectedrow(query);
 				if (z > 0)
 				{
 					data.uid = z.ToString();
