@@ -65,8 +65,8 @@ public class login : Ilogin
 
     public items1 reguser(string date, string device, string lg, string lt, string img, string token)
     {
-        List<user1> ilu = new List<user1>();
-        items1 cport = new items1();
+        List<user1> user = new List<user1>();
+        items1 items = new items1();
         if (device.ToString() != "" && lg.ToString() != "" && lt.ToString() != "")
         {
             string qrydevice = "SELECT  di_id, device_imei, device_token, longitude, lattitude, date, img, status, e_date, ent_by FROM  tbl_device_info  where (device_imei='" + Sql(device) + "') and status=1";
@@ -78,15 +78,15 @@ public class login : Ilogin
 
                 if (dr.Read())
                 {
-                    user1 cp = new user1();
+                    user1 data = new user1();
 
-                    cp.uid = dr["di_id"].ToString();
-                    ilu.Add(cp);
+                    data.uid = dr["di_id"].ToString();
+                    user.Add(data);
                     dr.Dispose();
                     db.db_close();
-                    cport.Status = "Device_ID_Already_Exists";
-                    cport.Message = "Data found";
-                    cport.Result = ilu;
+                    items.Status = "Device_ID_Already_Exists";
+                    items.Message = "Data found";
+                    items.Result = user;
                 }
 
 
@@ -96,30 +96,30 @@ public class login : Ilogin
             {
                 dr.Dispose();
                 db.db_close();
-                user1 cp = new user1();
+                user1 data = new user1();
                 string qry = "insert into tbl_device_info (device_imei, device_token, longitude, lattitude, date, img, status, e_date, ent_by) output inserted.di_id";
 
                 qry = qry + " Values('" + Sql(device) + "','" + Sql(token) + "','" + Sql(lg) + "','" + Sql(lt) + "',convert(date,'" + Sql(date) + "',103),'" + Sql(img) + "',1,getdate(),1)";
                 z = db.return_affectedrow(qry);
                 if (z > 0)
                 {
-                    cp.uid = z.ToString();
-                    ilu.Add(cp);
-                    cport.Status = "Success";
-                    cport.Message = "Data found";
-                    cport.Result = ilu;
+                    data.uid = z.ToString();
+                    user.Add(data);
+                    items.Status = "Success";
+                    items.Message = "Data found";
+                    items.Result = user;
                 }
                 else
                 {
-                    ilu.Add(null);
-                    cport.Status = "Failure";
-                    cport.Message = "Data not found";
-                    cport.Result = ilu;
+                    user.Add(null);
+                    items.Status = "Failure";
+                    items.Message = "Data not found";
+                    items.Result = user;
                 }
             }
         }
 
 
-        return cport;
+        return items;
     }
 }
